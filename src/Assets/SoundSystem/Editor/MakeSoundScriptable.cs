@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEditor;
+
+public class MakeSoundScriptable {
+}

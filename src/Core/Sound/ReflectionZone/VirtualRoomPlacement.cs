@@ -1,0 +1,2 @@
+using Oculus.Spatializer.Propagation;
+using UnityEngine;

@@ -1,0 +1,13 @@
+public enum InteractionTypes
+{
+    Blank,
+    Blurb,
+    Decision,
+    Choices,
+    SaleItem,
+    Purchase,
+    Quest,
+    Quit,
+    Menu,
+    ListEnd
+};

@@ -1,0 +1,6 @@
+public enum InputActivateType
+{
+    Pressed,
+    Released,
+    Held
+};

@@ -1,0 +1,5 @@
+public enum InputCombineType
+{
+    Any,
+    All
+};

@@ -1,0 +1,6 @@
+public enum InputPriority
+{
+    MessageBox,
+    UI,
+    Game
+}

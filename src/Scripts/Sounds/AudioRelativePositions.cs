@@ -1,0 +1,6 @@
+public enum AudioRelativePositions
+{
+	Root,
+	FrontLeft,
+	BackRight,
+}

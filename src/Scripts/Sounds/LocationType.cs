@@ -1,0 +1,8 @@
+public enum LocationType
+{
+	Dirt,
+	Stone,
+	Wet,
+	Snow,
+	Wood
+}

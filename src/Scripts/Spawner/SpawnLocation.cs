@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum SpawnLocation
+{
+    Ranged,
+    MidRange,
+    Melee
+}

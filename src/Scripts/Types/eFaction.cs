@@ -1,0 +1,5 @@
+public enum eFaction
+{
+    Player,
+    Enemy
+}

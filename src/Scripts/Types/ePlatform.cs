@@ -1,0 +1,6 @@
+public enum ePlatform
+{
+    PC_NoDRM, //PC
+    PC_Steam,
+    PS4
+}

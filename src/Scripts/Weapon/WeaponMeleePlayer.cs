@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WeaponMeleePlayer : WeaponMelee
+{
+	public override eFaction Faction { get { return eFaction.Player; } }
+}
