@@ -372,7 +372,7 @@ public abstract class Character : MonoBehaviour
 		}
 
 
-		if (weapon.Stats.ItemType == ItemStats.eItemType.Melee)
+		if (weapon.Stats.ItemType == ItemStats.eItemType.MeleeWeapon)
 		{
 			WeaponMeleeStats meleeStats = (WeaponMeleeStats)weapon.Stats;
 			

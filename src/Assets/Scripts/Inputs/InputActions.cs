@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum InputActivateType { Pressed, Held, Released };
-public enum InputCombineType { Any, All };
 
 [System.Serializable]
 public class ButtonAction

@@ -7,6 +7,7 @@ public class Player : Character
 	public enum eSoundSources
 	{
 		None = 0,
+		Controller = None,	// play at the given source, not a player one
 		Head = 1,
 		Feet = 2,	// root of character
 		LeftShoulder = 3,

@@ -428,7 +428,7 @@ public class BaseEnemy : Character
     public void NotifyBlock(Weapon weapon)
     {
         // don't block the bow
-        if (weapon.Stats.ItemType == eItemType.Weapon)
+        if (weapon.Stats.ItemType == ItemStats.eItemType.MeleeWeapon)
         {
             bool block = false;
 

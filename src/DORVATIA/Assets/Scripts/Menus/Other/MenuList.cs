@@ -81,7 +81,7 @@ public class MenuList : MonoBehaviour {
 					if ( button )
 					{
 						// Make a clicking effect and submit.
-						SoundManager.PlaySound( _clickSound, GetInstanceID(), PlayerManager.Player.Head, loop:true );
+						SoundManager.PlaySound( _clickSound, GetInstanceID(), PlayerManager.Player.Head );
 						button.Submit();
 						_submitted = true;
 					}
