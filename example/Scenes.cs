@@ -67,9 +67,9 @@ public static class Scenes
 		Slots = new Transform[]
 		{
 			Make.Object("None", slotRoot, new Vector3(0, 0, 6)).transform,
-			Make.Object("Left", slotRoot, new Vector3(-1.2f, 0, 1.0f)).transform,
+			Make.Object("Left", slotRoot, new Vector3(-1.3f, 0, 0.75f)).transform,
 			Make.Object("Center", slotRoot, new Vector3(0, 0, 1.5f)).transform,
-			Make.Object("Right", slotRoot, new Vector3(1.2f, 0, 1.0f)).transform,
+			Make.Object("Right", slotRoot, new Vector3(1.3f, 0, 0.75f)).transform,
 		};
 		Make.Sounds(Make.Add<CombatManager>(combat,
 			"_slotRoot", slotRoot,
@@ -143,7 +143,7 @@ public static class Scenes
 
 		Transform swordRig = Make.Object("SwordRig", go.transform).transform;
 		GameObject swordGo = Make.Object("Sword", swordRig, new Vector3(0, 1.2f, 0.3f));
-		WeaponMeleePlayer sword = Make.Add<WeaponMeleePlayer>(swordGo, "_rigTransform", swordRig, "_collider", Make.Collider(swordGo, 0.25f, true, false), "_mesh", swordGo.AddComponent<Renderer>());
+		WeaponMeleePlayer sword = Make.Add<WeaponMeleePlayer>(swordGo, "_rigTransform", swordRig, "_collider", Make.Collider(swordGo, 0.5f, true, false), "_mesh", swordGo.AddComponent<Renderer>());
 
 		PlayerState[] states = new PlayerState[System.Enum.GetNames(typeof(ControlType)).Length];
 		states[(int)ControlType.Locomotion] = go.AddComponent<LocomotionPlayerState>();
@@ -406,16 +406,26 @@ public static class Scenes
 		GameObject confirm = Make.Object("SetOut", null, Vector3.zero, false);
 		GameObject road = Make.Object("Road", null, Vector3.zero, false);
 
-		// Narration, then coin, then the crossroads
+		// The story opens, or after a death the premonition leads back to the road
+		GameObject opening = Make.Object("Opening", null, Vector3.zero, false);
+		GameObject premonition = Make.Object("Premonition", null, Vector3.zero, false);
 		GameObject story = Make.Object("Story");
 		Make.Add<EventManager>(story);
-		Make.AddDisabled<EventAudioSequencer>(story, "description", "Opening narration", "size", new Sequence[]
+		Make.AddDisabled<EventPremonition>(story, "_playGameObject", opening, "_replayGameObject", premonition);
+
+		// Narration, then coin, then the crossroads
+		Make.Add<EventManager>(opening);
+		Make.AddDisabled<EventAudioSequencer>(opening, "description", "Opening narration", "size", new Sequence[]
 		{
 			Step(Make.Narration("narrator_the_vale_at_dawn", 4.0f), 0),
 			Step(Make.Sound("trader_greeting", 3.0f), 0.5f, trader),
 		});
-		Make.AddDisabled<EventGiveCoin>(story, "_coin", 15);
-		Make.AddDisabled<EventEnableDisableObjects>(story, "_objects", new GameObject[] { crossroads });
+		Make.AddDisabled<EventGiveCoin>(opening, "_coin", 15);
+		Make.AddDisabled<EventEnableDisableObjects>(opening, "_objects", new GameObject[] { crossroads });
+
+		Make.Add<EventManager>(premonition);
+		Make.AddDisabled<EventAudioSequencer>(premonition, "size", new Sequence[] { Step(Make.Narration("narrator_a_premonition_of_the_ambush", 3.0f), 0) });
+		Make.AddDisabled<EventEnableDisableObjects>(premonition, "_objects", new GameObject[] { road });
 
 		// The crossroads: visit the trader, or set out
 		Make.Add<EventManager>(crossroads);
