@@ -50,7 +50,9 @@ public static class Scenes
 		for (int i = 0; i < wrappers.Length; i++)
 		{
 			GameObject voice = Make.Object("Voice " + i, sound.transform, Vector3.zero, false);
-			wrappers[i] = Make.Add<AudioWrapper>(voice, "_audioSource", voice.AddComponent<AudioSource>());
+			AudioSource source = voice.AddComponent<AudioSource>();
+			source.playOnAwake = false;
+			wrappers[i] = Make.Add<AudioWrapper>(voice, "_audioSource", source);
 		}
 		Make.Add<SoundManager>(sound,
 			"_defaultMixer", Mixer<AudioMixerGroup>("Master"),

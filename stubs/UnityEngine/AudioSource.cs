@@ -13,6 +13,7 @@ namespace UnityEngine
 		public float minDistance = 1f;
 		public float maxDistance = 500f;
 		public AudioMixerGroup outputAudioMixerGroup;
+		public bool playOnAwake = true;
 
 		// Play state, kept on the source's own clock: unscaled time that stands still while paused.
 		private bool _voicePlaying;
@@ -93,6 +94,15 @@ namespace UnityEngine
 			{
 				_pausedTotal += Time.unscaledTime - _pausedAt;
 				_paused = false;
+			}
+		}
+
+		// As in Unity, a source set to play on awake starts its clip each time it is enabled.
+		private void OnEnable()
+		{
+			if (playOnAwake)
+			{
+				Play();
 			}
 		}
 

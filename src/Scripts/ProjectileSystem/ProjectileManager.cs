@@ -70,7 +70,7 @@ public class ProjectileManager : Manager<ProjectileManager> {
         {
             for (int i = 0; i < Manager<ProjectileManager>.Instance.arrows.Length; i++)
             {
-                if (!Manager<ProjectileManager>.Instance.arrows[i].inUse)
+                if (Manager<ProjectileManager>.Instance.arrows[i].inUse)
                     Manager<ProjectileManager>.Instance.arrows[i].ResetProjectile();
             }
         }

@@ -56,6 +56,7 @@ public class Uncle : BaseEnemy
 		if(!_playerSwinging && playerSwing)
 		{
 			_uncleHit = false;
+			_uncleBlocked = false;
 		}
 		else if(_playerSwinging && !playerSwing)
 		{
