@@ -163,6 +163,7 @@ public static class Scenes
 			"_voiceSet", Make.Asset<VoiceSet>("player_voice"),
 			"_soundSources", sources,
 			"_stepDistance", new float[] { 0.8f, 1.2f, 0.6f, 0.0f },
+			"_startHitPoints", 8,
 			"_hitFeedback", Make.Asset<ForceFeedback>("HitFeedback", "_strength", 0.8f, "_time", 0.3f),
 			"_heartbeatFeedback", Make.Asset<ForceFeedback>("HeartbeatFeedback", "_strength", 0.3f, "_time", 0.15f, "_loop", true, "_waitTime", 0.6f),
 			"_wallLayer", (LayerMask)(1 << 8));

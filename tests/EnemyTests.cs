@@ -143,7 +143,7 @@ public class EnemyTests : Game
 		Assert.True(Heard("a_armour_fastPreAttack") && Heard("a_preComboAttack"));
 		Assert.Equal(2, Count("a_sword_normalSwing"));
 		Assert.Equal(2, Count("old_shield_MeleeImpact"));
-		Assert.Equal(5, Get<int>(PlayerManager.Player, "_hitPoints"));
+		Assert.Equal(PlayerManager.Player.MaxHitPoints, Get<int>(PlayerManager.Player, "_hitPoints"));
 
 		Forget();
 		Press(KeyCode.I);
@@ -210,7 +210,7 @@ public class EnemyTests : Game
 		Assert.Equal(2, Count("enemy_bow_Fire"));
 		Run(1.0f);
 		Assert.Equal(1, Count("leather_armour_rangedImpact"));
-		Assert.Equal(4, Get<int>(PlayerManager.Player, "_hitPoints"));
+		Assert.Equal(PlayerManager.Player.MaxHitPoints - 1, Get<int>(PlayerManager.Player, "_hitPoints"));
 		RunUntil(() => At(a, CombatManager.eSlot.Left) && At(b, CombatManager.eSlot.Right), 10.0f);
 		Assert.True(Heard("a_armour_WalkBase") && Heard("b_armour_WalkBase"));
 	}

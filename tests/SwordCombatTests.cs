@@ -26,7 +26,7 @@ public class SwordCombatTests : Game
 			GameObject blade = Make.Object("Blade", rig, new Vector3(0, 1.2f, 0.3f));
 			foe = Make.Add<EnemySoldier>(go, "soundSourceFeet", go, "soundSourceBody", go, "soundSourceHead", go,
 				"armourSet", Make.Asset<Armour>("foe"), "_movementSet", Scenes.Movement, "voiceSets", new VoiceSet[] { Make.Asset<VoiceSet>("foe_voice") },
-				"_weaponStats", Make.Asset<WeaponMeleeStatsEnemy>("foe_sword", "heavyBaseDamage", 5),
+				"_weaponStats", Make.Asset<WeaponMeleeStatsEnemy>("foe_sword", "heavyBaseDamage", 10),
 				"_enemyWeapon", Make.Add<WeaponMeleeEnemy>(blade, "_rigTransform", rig, "_collider", Make.Collider(blade, 0.25f, true, false), "_mesh", blade.AddComponent<Renderer>()),
 				"_startingHitPoints", hitPoints, "_startingBehaviour", BaseEnemy.eBehaviour.Cinema, "_comboPatterns", Make.Values(typeof(BaseEnemy), "comboTimes"));
 		});
@@ -105,7 +105,7 @@ public class SwordCombatTests : Game
 		Press(KeyCode.I, 3.0f);
 		Assert.False(Heard("rusty_sword_swing"));
 		Assert.True(Heard("foe_sword_normalSwing") && Heard("old_shield_MeleeImpact_LightBlade"));
-		Assert.Equal(5, HitPoints(_player));
+		Assert.Equal(_player.MaxHitPoints, HitPoints(_player));
 	}
 
 	[Fact]

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return owner.tag; }
-			set { owner.tag = value; }
 		}
 
 		public T GetComponent<T>()
@@ -105,17 +104,6 @@ namespace UnityEngine
 			if (routine != null && ReferenceEquals(routine.owner, this))
 			{
 				routine.done = true;
-			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine coroutine in Host.coroutines)
-			{
-				if (ReferenceEquals(coroutine.owner, this))
-				{
-					coroutine.done = true;
-				}
 			}
 		}
 	}

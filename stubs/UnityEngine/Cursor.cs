@@ -4,8 +4,7 @@ namespace UnityEngine
 	public enum CursorLockMode
 	{
 		None,
-		Locked,
-		Confined
+		Locked
 	}
 
 	public static class Cursor

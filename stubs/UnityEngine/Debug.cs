@@ -27,10 +27,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
 		static string Text(object message)
 		{
 			return message == null ? "Null" : message.ToString();

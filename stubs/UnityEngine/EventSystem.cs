@@ -9,8 +9,6 @@ namespace UnityEngine.EventSystems
 	{
 		private GameObject _selected;
 
-		public static EventSystem current { get; set; }
-
 		public GameObject currentSelectedGameObject
 		{
 			get { return _selected; }
@@ -19,24 +17,6 @@ namespace UnityEngine.EventSystems
 		public void SetSelectedGameObject(GameObject selected)
 		{
 			_selected = selected;
-		}
-
-		internal static void ResetStatics()
-		{
-			current = null;
-		}
-
-		private void OnEnable()
-		{
-			current = this;
-		}
-
-		private void OnDisable()
-		{
-			if (current == this)
-			{
-				current = null;
-			}
 		}
 
 		// Explicit vertical navigation without wrap: the previous or next active sibling under the same parent.

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -165,7 +164,6 @@ namespace UnityEngine
 			Physics.Reset();
 			Time.Reset();
 			Input.Reset();
-			EventSystem.ResetStatics();
 		}
 
 		static bool Runs(Component component)

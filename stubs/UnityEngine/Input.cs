@@ -95,7 +95,6 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
-		public static bool GetMouseButton(int button) { return mouseButtons.Held(button); }
 		public static bool GetMouseButtonDown(int button) { return mouseButtons.Down(button); }
 		public static bool GetMouseButtonUp(int button) { return mouseButtons.Up(button); }
 

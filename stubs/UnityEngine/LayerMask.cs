@@ -5,12 +5,6 @@ namespace UnityEngine
 	{
 		int mask;
 
-		public int value
-		{
-			get { return mask; }
-			set { mask = value; }
-		}
-
 		public static implicit operator int(LayerMask mask)
 		{
 			return mask.mask;

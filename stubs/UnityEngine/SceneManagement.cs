@@ -6,8 +6,7 @@ namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
 	{
-		Single,
-		Additive
+		Single
 	}
 
 	public struct Scene
@@ -49,11 +48,6 @@ namespace UnityEngine.SceneManagement
 		public static int sceneCount
 		{
 			get { return active.loaded ? 1 : 0; }
-		}
-
-		public static Scene GetActiveScene()
-		{
-			return active;
 		}
 
 		public static Scene GetSceneAt(int index)

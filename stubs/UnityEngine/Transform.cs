@@ -39,20 +39,9 @@ namespace UnityEngine
 			get { return rotation * Vector3.forward; }
 		}
 
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
 		public Transform parent
 		{
 			get { return parentTransform; }
-			set { SetParent(value, true); }
 		}
 
 		public int childCount
@@ -79,11 +68,6 @@ namespace UnityEngine
 		{
 			this.position = position;
 			this.rotation = rotation;
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
 		}
 
 		public void SetParent(Transform parent, bool worldPositionStays)

@@ -35,11 +35,6 @@ namespace UnityEngine.UI
 				}
 				return c;
 			}
-			set
-			{
-				_color = value;
-				_fading = false;
-			}
 		}
 
 		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)

@@ -3,10 +3,7 @@ namespace XInputDotNetPure
 {
 	public enum PlayerIndex
 	{
-		One,
-		Two,
-		Three,
-		Four
+		One
 	}
 
 	public struct GamePadState
