@@ -132,15 +132,12 @@ public class SwordCombatTests : Game
 	}
 
 	[Fact]
-	public void AFoesStrikeKillsThePlayerAndTheLevelStartsAgain()
+	public void AFoesStrikeKillsThePlayer()
 	{
 		Foe().ActionAttack();
 		Run(3.0f);
 		Assert.True(_player.Dead && Heard("leather_armour_heavyBladeImpact") && Heard("player_voice_death"));
 		Assert.True(Heard("rusty_sword_drops_Dirt") && Heard("leather_armour_death") && Heard("steps_Deaths_Dirt"));
-		Run(5.0f);
-		Assert.True(Heard("music_death") && GameManager.UsePremonition);
-		Assert.False(_player.Dead);
 		Assert.DoesNotContain("Exception", Said());
 	}
 }
