@@ -28,6 +28,7 @@ public class AmbientSoundTests : Game
 			Make.Add<RepeatingSound>(Make.Object("Owl"), "_sound", Make.Sound("hoot", 0.5f), "_delayMin", 0.5f, "_delayMax", 0.5f);
 			GameObject go = Make.Object("Radio");
 			radio = go.AddComponent<AudioSource>();
+			radio.clip = Make.Clip("radio", 2.0f);
 			radio.enabled = false;
 			Make.Add<VolumeIncreaser>(go, "timer", 1.0f);
 		});
@@ -36,11 +37,11 @@ public class AmbientSoundTests : Game
 		Assert.True(HeardAt("brook", "(3.0, 0.0, 0.0)"));
 		Assert.True(HeardAt("bell", "(0.0, 0.0, 5.0)"));
 		Assert.True(HeardAt("neigh", "(-2.0, 0.0, 1.0)"));
-		Assert.False(Heard("caw") || Heard("hoot") || radio.enabled);
+		Assert.False(Heard("caw") || Heard("hoot") || Heard("radio"));
 		Run(1.0f);
 		Assert.True(HeardAt("caw", "(0.0, 4.0, 0.0)"));
 		Assert.True(Heard("hoot"));
-		Assert.True(radio.enabled);
+		Assert.True(HeardAt("radio", "(0.0, 0.0, 0.0)"));
 		Run(3.0f);
 		Assert.Equal(1, Count("caw"));
 		Assert.Equal(1, Count("brook"));
