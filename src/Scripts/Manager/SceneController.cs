@@ -17,9 +17,6 @@ public static class SceneController
 	/// </summary>
 	public static System.Action OnLevelLoaded;
 
-	// True between LoadScene and the scene being in
-	private static bool _loading;
-
 	#endregion
 
 	#region Properties
@@ -53,7 +50,6 @@ public static class SceneController
 		}
 
 		CurrentLevel = sceneName;
-		_loading = true;
 		SceneManager.LoadScene(sceneName);
 	}
 
@@ -71,13 +67,6 @@ public static class SceneController
 
 	private static void SceneLoaded(Scene scene, LoadSceneMode mode)
 	{
-		if (!_loading)
-		{
-			return;
-		}
-
-		_loading = false;
-
 		if (OnLevelLoaded != null)
 		{
 			OnLevelLoaded();
