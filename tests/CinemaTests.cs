@@ -35,18 +35,18 @@ public class CinemaTests : Game
 		{
 			teleport = Point(5, 5);
 			teleport.rotation = Quaternion.LookRotation(Vector3.back);
-			Make.AddDisabled<EventMovePlayer>(go, "_destination", Point(2, 2), "_waitTillDestinationReached", true);
+			Make.AddDisabled<EventMovePlayer>(go, "_destination", Point(3, 4), "_moveSpeed", 2.5f, "_waitTillDestinationReached", true);
 			Make.AddDisabled<EventTeleportPlayer>(go, "_teleport", teleport);
 		});
 
 		Run(1.0f);
 		Assert.True(chain.activeSelf);
-		Assert.InRange(Player.position.x, 0.5f, 1.9f);
-		Assert.Equal(Player.position.x, Player.position.z);
-		Assert.Equal(45, Player.rotation.eulerAngles.y, 1);
+		Assert.InRange(Player.position.x, 0.5f, 2.9f);
+		Assert.Equal(Player.position.x * 4, Player.position.z * 3, 3);
+		Assert.Equal(36.87, Player.rotation.eulerAngles.y, 1);
 		Assert.True(Heard("steps_Walks_Dirt"));
 
-		Run(1.0f);
+		Run(1.5f);
 		Assert.False(chain.activeSelf);
 		Assert.Equal(teleport.position, Player.position);
 		Assert.Equal(180, Player.rotation.eulerAngles.y, 1);

@@ -15,7 +15,7 @@ public class CinemaPlayerState : PlayerState
 
 		if (request.Request)
 		{
-			if ((request.Destination.position - _player.transform.position).magnitude < Mathf.Epsilon)
+			if (_player.transform.position == request.Destination.position)
 			{
 				request.Request = false;
 			}
