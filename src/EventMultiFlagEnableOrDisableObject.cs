@@ -37,7 +37,7 @@ public class EventMultiFlagEnableOrDisableObject : BaseEventLogic {
 			if (!_hasPlayedFlag) {
 				Debug.LogError("EventMultiFlagEnableOrDisableObject missing Has Played Flag");
 			}
-			hasPlayed = _hasPlayedFlag.Value;
+			hasPlayed = _hasPlayedFlag && _hasPlayedFlag.Value;
 		}
 		else {
 			hasPlayed = false;
@@ -66,7 +66,7 @@ public class EventMultiFlagEnableOrDisableObject : BaseEventLogic {
 			if (flagsMatchTotal == _conditions.Length || (numberOfConditionsToPass != 0 && flagsMatchTotal >= numberOfConditionsToPass)) { // All Conditions match enable/disable objects
 				if (_objectToEnableOrDisable) {
 					_objectToEnableOrDisable.SetActive(_enableObject);
-					if (!_isRepeatable) {
+					if (!_isRepeatable && _hasPlayedFlag) {
 						_hasPlayedFlag.Value = true;
 					}
 					gameObject.SetActive(_keepThisObjectEnabled);

@@ -264,6 +264,7 @@ public class EventShop : BaseEventLogic
 			{
 				CancelPlayingAudio();
 				_currentItem = newItem;
+				_currentDialogue = 0;
 				_shopState = eShopState.PlayingItemSound;
 				_items[ _currentItem ].itemSound.PlayLine( GetInstanceID() );
 			}

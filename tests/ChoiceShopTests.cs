@@ -52,12 +52,17 @@ public class ChoiceShopTests : Game
 		Press(KeyCode.DownArrow, 0.5f);
 		Assert.True(Heard("end_of_list"));
 		Forget();
-		Press(KeyCode.UpArrow, 3.0f);
+		Press(KeyCode.UpArrow, 0.5f);
 		Assert.True(Heard("choice_trade_again"));
 		Assert.False(Heard("choice_trade_with_the_trader"));
 
-		// Setting out, then cancelling, returns to the crossroads; confirming takes the road
-		Press(KeyCode.DownArrow, 3.0f);
+		// Moving on stops the second line; setting out, then cancelling, returns to the crossroads; confirming takes the road
+		EventChoice crossroads = Object.FindObjectOfType<EventChoice>();
+		SoundEvent tradeAgain = Get<SoundEvent>(Get<object>(Get<System.Array>(crossroads, "_choices").GetValue(0), "secondaryDialogue"), "soundEvent");
+		Assert.True(SoundManager.IsSoundPlaying(tradeAgain, crossroads.GetInstanceID()));
+		Press(KeyCode.DownArrow, 0.4f);
+		Assert.False(SoundManager.IsSoundPlaying(tradeAgain, crossroads.GetInstanceID()));
+		Run(2.6f);
 		Press(KeyCode.Return, 3.0f);
 		Assert.True(Heard("confirm_leave_the_trader_behind"));
 		Forget();
@@ -95,6 +100,26 @@ public class ChoiceShopTests : Game
 		Assert.NotSame(Scenes.Swords[1], PlayerManager.Player.WeaponStats);
 		Press(KeyCode.UpArrow, 0.5f);
 		Assert.True(Heard("end_of_list"));
+		Assert.DoesNotContain("Exception", Said());
+	}
+
+	[Fact]
+	public void AnItemLeftHalfwayThroughItsLinesGivesTheNextItemItsOwnFirstLine()
+	{
+		NewGame();
+		Run(9.0f);
+		Press(KeyCode.DownArrow, 3.0f);
+		Press(KeyCode.Return, 1.0f);
+		EventShop shop = Object.FindObjectOfType<EventShop>();
+		System.Array items = Get<System.Array>(shop, "_items");
+		object sword = items.GetValue(0);
+		Make.Set(sword, "primaryDialogues", new DialogueLine[] { Make.Line(Make.Sound("trader_about_the_sword", 2.5f)), Make.Line(Make.Sound("trader_more_about_the_sword", 2.0f)) });
+		items.SetValue(sword, 0);
+
+		Press(KeyCode.DownArrow, 4.0f);
+		Assert.True(Heard("trader_more_about_the_sword"));
+		Press(KeyCode.DownArrow, 4.0f);
+		Assert.True(Heard("trader_about_the_shield"));
 		Assert.DoesNotContain("Exception", Said());
 	}
 

@@ -75,20 +75,21 @@ public class CinemaTests : Game
 		SoundEvent rolling = Make.Sound("cart_rolling", 1.0f, true);
 		GameObject chain = Chain(go =>
 		{
-			npc = Make.Add<NPC>(Make.Object("Guide", null, new Vector3(-3, 0, 0)),
-				"_moveSpeeds", new float[] { 2, 4, 1, 0 }, "_movementSet", Scenes.Movement, "_stepDistance", new float[] { 0.8f, 1.2f, 0.6f, 0 });
+			npc = Make.Add<NPC>(Make.Object("Guide", null, new Vector3(-3, 0, -12.4f)), "_acceleration", 4.0f,
+				"_moveSpeeds", new float[] { 2, 8, 1, 0 }, "_movementSet", Scenes.Movement, "_stepDistance", new float[] { 0.8f, 1.2f, 0.6f, 0 });
 			cart = Make.Add<Mover>(Make.Object("Cart", null, new Vector3(3, 0, 0)), "_sound", rolling);
-			Make.AddDisabled<EventMoveNPC>(go, "_npc", npc, "_destination", Point(-3, 4), "_waitTillDestinationReached", true);
+			Make.AddDisabled<EventMoveNPC>(go, "_npc", npc, "_destination", Point(-3, 4), "_moveType", Character.eMoveType.Run, "_waitTillDestinationReached", true);
 			Make.AddDisabled<EventMoveMover>(go, "_mover", cart, "_destination", Point(3, 6), "_waitTillDestinationReached", true);
 			Make.AddDisabled<EventMoveNPCToPlayer>(go, "_npc", npc, "_waitTillDestinationReached", true, "_useSmoothStep", false);
 		});
 
-		Run(2.0f);
-		Assert.InRange(npc.transform.position.z, 0.5f, 3.5f);
-		Assert.Equal(0, cart.transform.position.z);
-		Assert.True(Heard("steps_Walks_Dirt"));
-
+		// The run eases in over its first half and out over its second, and still arrives
 		Run(3.0f);
+		Assert.InRange(npc.transform.position.z, 1.0f, 2.2f);
+		Assert.Equal(0, cart.transform.position.z);
+		Assert.True(Heard("steps_Runs_Dirt"));
+
+		Run(2.0f);
 		Assert.InRange(npc.transform.position.z, 3.9f, 4.0f);
 		Assert.True(Heard("cart_rolling"));
 

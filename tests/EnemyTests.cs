@@ -268,6 +268,18 @@ public class EnemyTests : Game
 	}
 
 	[Fact]
+	public void AnEnemyWithoutASquadSearchesAfterANearArrowAndCallsOutOnceWhenItFindsThePlayer()
+	{
+		NewGame();
+		EnemySoldier lone = null;
+		Host.Build(() => lone = Soldier("Lone", null, new Vector3(-7, 0, -4), "_startingBehaviour", BaseEnemy.eBehaviour.Unaware, "_arrowNearAwarePct", 1.0f));
+		Run(0.5f);
+		lone.AwareArrowEnterNear();
+		Run(8.0f);
+		Assert.Equal(1, Count("lone_found"));
+	}
+
+	[Fact]
 	public void ReinforcementsKeepTheLivingCountFromTheFarthestFreePointsUntilStopped()
 	{
 		NewGame();

@@ -43,6 +43,11 @@ public class ExplorationTests : Game
 		Forget();
 		Hold(KeyCode.W, 0.5f);
 		Assert.True(Heard("plate_WalkBase") && Heard("steps_Walks_Dirt"));
+
+		// The sneak key alone does not walk
+		Vector3 standing = _player.transform.position;
+		Hold(KeyCode.Q, 0.5f);
+		Assert.Equal(standing, _player.transform.position);
 	}
 
 	[Fact]

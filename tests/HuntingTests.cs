@@ -38,6 +38,15 @@ public class HuntingTests : Game
 		Assert.True(Heard("soldier_a_voice_search") && Heard("soldier_a_voice_found"));
 		Assert.True(Player.DisableMove);
 		Assert.DoesNotContain("Exception", Said());
+
+		// Both fall before they reach the player: the player is free to walk on
+		foreach (EnemySoldier soldier in Get<EnemySoldier[]>(Object.FindObjectOfType<Squad>(), "_squadMembers"))
+		{
+			soldier.ForceDamage(3);
+		}
+		Run(3.0f);
+		Assert.False(Player.DisableMove);
+		Assert.Equal(ControlType.Locomotion, PlayerManager.ControlType);
 	}
 
 	[Fact]

@@ -94,6 +94,16 @@ public class InputTests : Game
 		Assert.False(InputManager.GetButton("MenuConfirmHeld"));
 		Assert.False(InputManager.GetButton("NoSuchAction"));
 		Assert.Contains("NoSuchAction not registered", Said());
+
+		// A consumed press is not pressed again while its key stays down
+		InputActions actions = ScriptableObject.CreateInstance<InputActions>();
+		actions.ButtonActions = new ButtonAction[] { Action("TestPressed", InputActivateType.Pressed, InputCombineType.Any, Key(KeyCode.T)) };
+		InputManager.RegisterActions(ref actions);
+		UnityEngine.Input.SetKey(KeyCode.T, true);
+		Run(Frame);
+		Assert.True(InputManager.GetButton("TestPressed", InputPriority.Game, true));
+		Run(Frame);
+		Assert.False(InputManager.GetButton("TestPressed"));
 	}
 
 	[Fact]

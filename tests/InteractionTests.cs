@@ -203,6 +203,18 @@ public class InteractionTests : Game
 		Press(KeyCode.Return, 4.5f);
 		Assert.True(Said().IndexOf("sold_out_MainSoundF") < Said().IndexOf("farewell_MainSoundF"));
 		Assert.Equal(ControlType.Locomotion, PlayerManager.ControlType);
+		Assert.DoesNotContain("Exception", Said());
+	}
+
+	[Fact]
+	public void TheCrossfadeTakesItsWholeTime()
+	{
+		Trader();
+		CrossfadeController crossfade = Object.FindObjectOfType<CrossfadeController>();
+		crossfade.JustFadeIn(0);
+		crossfade.JustFadeOut(1.0f);
+		Run(0.5f);
+		Assert.InRange(Get<Graphic>(crossfade, "FadeGraphic").color.a, 0.4f, 0.6f);
 	}
 
 	[Fact]

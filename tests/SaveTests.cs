@@ -10,6 +10,7 @@ public class SaveTests : Game
 		NewGame();
 		Player player = PlayerManager.Player;
 		player.Coin = 42;
+		player.Gender = Player.eGender.Male;
 		player.GiveItem(Scenes.Swords[1]);
 		player.GiveItem(Scenes.Shields[1]);
 		Scenes.MetTrader.Value = true;
@@ -28,6 +29,7 @@ public class SaveTests : Game
 		Assert.True(PlatformManager.SaveDataExists);
 		Assert.Equal(Scenes.Level, PlatformManager.SaveDataLevel);
 		Assert.Equal(42, PlayerManager.Player.Coin);
+		Assert.Equal(Player.eGender.Male, PlayerManager.Player.Gender);
 		Assert.Same(Scenes.Swords[1], PlayerManager.Player.WeaponStats);
 		Assert.Same(Scenes.Shields[1], PlayerManager.Player.ShieldStats);
 		Assert.True(Scenes.MetTrader.Value);
@@ -39,6 +41,7 @@ public class SaveTests : Game
 	{
 		NewGame();
 		PlayerManager.Player.Coin = 42;
+		PlayerManager.Player.Gender = Player.eGender.Male;
 		PlayerManager.Player.GiveItem(Scenes.Swords[1]);
 		Scenes.MetTrader.Value = true;
 		CombatManager.Instance.Difficulty = CombatManager.Difficulties.Easy;
@@ -51,6 +54,7 @@ public class SaveTests : Game
 		Assert.False(Scenes.MetTrader.Value);
 		Assert.Equal(CombatManager.Difficulties.Normal, CombatManager.Instance.Difficulty);
 		Assert.Equal(0, PlayerManager.Player.Coin);
+		Assert.Equal(Player.eGender.Female, PlayerManager.Player.Gender);
 	}
 
 	[Fact]

@@ -76,13 +76,15 @@ public class SceneFlowTests : Game
 	public void PersistentCamerasStayOnceAndSceneObjectsReport()
 	{
 		MainCamera first = null, second = null;
+		NeverDie firstControls = null, secondControls = null;
 		LocationName location = null;
 		Host.Build(() =>
 		{
 			first = Make.Add<MainCamera>(Make.Object("Camera A"));
 			second = Make.Add<MainCamera>(Make.Object("Camera B"));
 			location = Make.Add<LocationName>(Make.Object("Old Mill"));
-			Make.Add<NeverDie>(Make.Object("HRTF"));
+			firstControls = Make.Add<NeverDie>(Make.Object("HRTF A"));
+			secondControls = Make.Add<NeverDie>(Make.Object("HRTF B"));
 			Make.Add<SceneTest>(Make.Object("SceneTest"));
 		});
 		Run(Frame * 2);
@@ -92,6 +94,8 @@ public class SceneFlowTests : Game
 		Run(Frame * 2);
 		Assert.True(first != null);
 		Assert.True(second == null);
+		Assert.True(firstControls != null);
+		Assert.True(secondControls == null);
 		Assert.True(location == null);
 	}
 }

@@ -90,6 +90,10 @@ public class SoundTests : Game
 		GameManager.KeyboardEngaged = true;
 		Assert.Equal("grunt_female", grunt.AudioClip.name);
 		Assert.Equal("line_keyboard", narration.AudioClip.name);
+
+		// An unassigned slot has no length
+		Make.Set(grunt, "_audioClipsFemale", new AudioClip[] { Make.Clip("grunt_female", 2.0f), null });
+		Assert.Equal(2.0f, grunt.LongestLength, 3);
 	}
 
 	[Fact]

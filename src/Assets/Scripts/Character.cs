@@ -441,7 +441,7 @@ public abstract class Character : MonoBehaviour
 			damage = (weapon.Stats.heavyBaseDamage + weapon.BoostAmount) - damageReduction;
 			if (critAttack)
 			{
-				damage *= (int)(weapon.Stats.heavyCritMultiplier * CriticialHitModifier);
+				damage = (int)(damage * weapon.Stats.heavyCritMultiplier * CriticialHitModifier);
 			}
 		}
 		else
@@ -449,7 +449,7 @@ public abstract class Character : MonoBehaviour
 			damage = (weapon.Stats.baseDamage + weapon.BoostAmount) - damageReduction;
 			if (critAttack)
 			{
-				damage *= (int)(weapon.Stats.critMultiplier * CriticialHitModifier);
+				damage = (int)(damage * weapon.Stats.critMultiplier * CriticialHitModifier);
 			}
 		}
 

@@ -18,7 +18,7 @@ public class CrossfadeController : MonoBehaviour {
         }else{
             currentFade = fadeTime;
         }
-        FadeGraphic.CrossFadeAlpha(255.0f,currentFade,true);
+        FadeGraphic.CrossFadeAlpha(1.0f,currentFade,true);
         StartCoroutine(SwapInDone());
     }
     IEnumerator SwapInDone(){
@@ -32,7 +32,7 @@ public class CrossfadeController : MonoBehaviour {
         }else{
             currentFade = fadeTime;
         }
-        FadeGraphic.CrossFadeAlpha(255.0f,currentFade,true);
+        FadeGraphic.CrossFadeAlpha(1.0f,currentFade,true);
     }
     public void JustFadeIn(float newTime = -1){
         if(newTime != -1){
@@ -48,7 +48,7 @@ public class CrossfadeController : MonoBehaviour {
         }else{
             currentFade = fadeTime;
         }
-        FadeGraphic.CrossFadeAlpha(255.0f,currentFade,true);
+        FadeGraphic.CrossFadeAlpha(1.0f,currentFade,true);
         StartCoroutine(SwapOutDone());
     }
     IEnumerator SwapOutDone(){

@@ -191,7 +191,8 @@ public class InputManager : Manager<InputManager>
 				if(Consume && active)
 				{
 					action.active = false;
-					action.lastActive = false;
+					// A consumed press stays taken until the button is let go
+					action.lastActive = action.activateType == InputActivateType.Pressed;
 				}
 			}
 			else

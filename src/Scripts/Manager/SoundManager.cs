@@ -42,6 +42,10 @@ public class SoundManager : Manager<SoundManager>
         {
             Instance._reflectionLayers[(int)eReflectionLayer.level].TransitionTo(transTime);
         }
+        else if(layer == eReflectionLayer.zone)
+        {
+            Instance._reflectionLayers[(int)eReflectionLayer.global].TransitionTo(transTime);
+        }
     }
     
 	public static void PlaySound(SoundEvent se, int goID, Transform t, float fadeInTime = 0f,  bool stopOnLoad = true)

@@ -40,7 +40,7 @@ public struct MinMaxInt
 	{
 		get
 		{
-			return Random.Range(Min, Max);
+			return Random.Range(Min, Max + 1);
 		}
 	}
 }

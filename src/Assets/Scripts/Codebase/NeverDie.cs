@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class NeverDie: MonoBehaviour
 {
-	NeverDie thisInstant;
+	static NeverDie thisInstant;
 
 	public int GOID;
 

@@ -297,7 +297,7 @@ public class Player : Character
 
 	public void UpdateMovement(Vector2 move)
 	{
-		if (InputManager.GetButton("ForceSneak", InputPriority.Game))
+		if (InputManager.GetButton("ForceSneak", InputPriority.Game) && Mathf.Abs(move.y) > InputManager.DeadZone)
 		{
 			move.y = _sneakThreshold * Mathf.Sign(move.y);
 		}

@@ -108,7 +108,7 @@ public class SoundEvent : ScriptableObject
 
 		for(int i = 0; i < audioClips.Length; i++)
 		{
-			if(audioClips[i].length > longestLength)
+			if(audioClips[i] && audioClips[i].length > longestLength)
 			{
 				longestLength = audioClips[i].length;
 			}
@@ -189,7 +189,7 @@ public class SoundEvent : ScriptableObject
 			int length = shuffledAudioClips.Length;
 			for(int i = length - 1; i > 0; --i)
 			{
-				int rand = UnityEngine.Random.Range(0, i);
+				int rand = UnityEngine.Random.Range(0, i + 1);
 
 				AudioClip temp = shuffledAudioClips[i];
 				shuffledAudioClips[i] = shuffledAudioClips[rand];

@@ -118,7 +118,7 @@ public class Squad : MonoBehaviour
 
         // Logic: Player has to be within a proximity radius of at least one NPC before enemies react
         bool playerReached = false;
-        while(!playerReached)
+        while(!playerReached && _squadState == eSquadState.UnderAttack)
         {
             for(int i = 0; i < _squadMembers.Length; ++i)
             {
@@ -137,8 +137,11 @@ public class Squad : MonoBehaviour
         }
         PlayerManager.Player.DisableMove = false;
 
-        // Description: Tell player to zoom into combat mode to prepare for melee
-        PlayerManager.SwitchControlType(ControlType.Combat);
+        // Description: Tell player to zoom into combat mode to prepare for melee, unless the squad fell before that
+        if (playerReached)
+        {
+            PlayerManager.SwitchControlType(ControlType.Combat);
+        }
     }
 
     void Update ()

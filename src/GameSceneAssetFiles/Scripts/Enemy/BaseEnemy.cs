@@ -993,7 +993,7 @@ public class BaseEnemy : Character
                 if (swingIndex < _enemy._comboPatterns[comboIndex]._attackDelays.Length)
                 {
                     _enemy._enemyWeapon.SwingWeapon(_enemy._weaponStats.comboSwingDuration, _enemy._weaponStats.normalSwing, _enemy.PlayerAngle, _enemy, _enemy._weaponStats, false);
-                    swingTimer = _enemy._weaponStats.swingDuration + Mathf.Max(_enemy._comboPatterns[comboIndex]._attackDelays[swingIndex], 0);
+                    swingTimer = _enemy._weaponStats.comboSwingDuration + Mathf.Max(_enemy._comboPatterns[comboIndex]._attackDelays[swingIndex], 0);
                     swingIndex++;
                 }
                 else if (swingIndex == _enemy.blockedCount)
@@ -1304,6 +1304,7 @@ public class BaseEnemy : Character
                 if (_searchTimer <= 0)
                 {
                     _enemy.NotifyAwareOfPlayer(true);
+                    _searching = false;
                 }
             }
             else

@@ -94,8 +94,8 @@ public class EventChoice : BaseEventLogic
 			if (_noChoicesObject)
 			{
 				_noChoicesObject.SetActive(true);
-				eventManager.EventComplete();
 			}
+			eventManager.EventComplete();
 		}
 		else
 		{
@@ -232,6 +232,7 @@ public class EventChoice : BaseEventLogic
 		{
 			if (_choices[_currentChoice].dialogues.Length > 0)
 				SoundManager.StopSound(_choices[_currentChoice].dialogues[_currentDialogue].soundEvent, GetInstanceID(), _cancelFadeTime);
+			SoundManager.StopSound(_choices[_currentChoice].secondaryDialogue.soundEvent, GetInstanceID(), _cancelFadeTime);
 			SoundManager.StopSound(_choices[_currentChoice].declineDialogue.soundEvent, GetInstanceID(), _cancelFadeTime);
 		}
 		SoundManager.StopSound(_prompt.soundEvent, GetInstanceID(), _cancelFadeTime);

@@ -259,7 +259,7 @@ public class InteractionManager : MonoBehaviour {
     }
 
     public void onRightTrigger() {
-        if (selectionWait) {
+        if (selectionWait && AvailableNodes.Count > 0) {
             selectionWait = false;
             selectNode(AvailableNodes[currentSelectionIndex]);
             return;

@@ -13,7 +13,7 @@ public class GameSaveData : SaveData
 
 	#region Save Variables
 	string Level = string.Empty;
-	int Gender = 0;
+	int Gender = (int)Player.eGender.Female;
 	int Coin = 0;
 
 	int EquipmentMelee = 0;
@@ -52,7 +52,7 @@ public class GameSaveData : SaveData
 	{
 		Level = string.Empty;
 
-		Gender = 0;
+		Gender = (int)Player.eGender.Female;
 		Coin = 0;
 
 		EquipmentMelee = 0;
@@ -128,7 +128,7 @@ public class GameSaveData : SaveData
 	{
 		PlatformManager.SaveDataLevel = Level;
 
-		PlayerManager.Player.Gender = Player.eGender.Female;
+		PlayerManager.Player.Gender = (Player.eGender)Gender;
 		PlayerManager.Player.Coin = Coin;
 
 		PlayerManager.Player.GiveItem(IndexToItem(ItemStats.eItemType.MeleeWeapon, EquipmentMelee));

@@ -45,7 +45,7 @@ public abstract class SaveData : ScriptableObject
 		InternalWriteToBuffer(writer);
 
 		writer.Close();
-		return stream.GetBuffer();
+		return stream.ToArray();
 	}
 
 	/// <summary>
