@@ -3,14 +3,22 @@ using Xunit;
 
 public class ChoiceShopTests : Game
 {
-	[Fact]
-	public void TheTraderSellsTheSwordForEnoughCoinAndRefusesTheShieldWithout()
+	/// <summary>
+	/// From the start: a new game, the opening, then the trader's choice at the crossroads, into the shop.
+	/// </summary>
+	void OpenShop()
 	{
 		NewGame();
 		Run(9.0f);
-		Assert.Equal(15, PlayerManager.Player.Coin);
 		Press(KeyCode.DownArrow, 3.0f);
 		Press(KeyCode.Return, 1.0f);
+	}
+
+	[Fact]
+	public void TheTraderSellsTheSwordForEnoughCoinAndRefusesTheShieldWithout()
+	{
+		OpenShop();
+		Assert.Equal(15, PlayerManager.Player.Coin);
 		GameObject shop = Object.FindObjectOfType<EventShop>().gameObject;
 		Assert.True(Heard("shop_browse_with_up_down"));
 
@@ -81,10 +89,7 @@ public class ChoiceShopTests : Game
 	[Fact]
 	public void TheShopRepeatsAnItemWithItsSecondLineAndACancelledPurchaseCostsNothing()
 	{
-		NewGame();
-		Run(9.0f);
-		Press(KeyCode.DownArrow, 3.0f);
-		Press(KeyCode.Return, 1.0f);
+		OpenShop();
 		Press(KeyCode.DownArrow, 5.0f);
 		Press(KeyCode.DownArrow, 5.0f);
 		Forget();
@@ -106,10 +111,7 @@ public class ChoiceShopTests : Game
 	[Fact]
 	public void AnItemLeftHalfwayThroughItsLinesGivesTheNextItemItsOwnFirstLine()
 	{
-		NewGame();
-		Run(9.0f);
-		Press(KeyCode.DownArrow, 3.0f);
-		Press(KeyCode.Return, 1.0f);
+		OpenShop();
 		EventShop shop = Object.FindObjectOfType<EventShop>();
 		System.Array items = Get<System.Array>(shop, "_items");
 		object sword = items.GetValue(0);

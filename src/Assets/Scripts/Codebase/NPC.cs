@@ -153,7 +153,7 @@ public class NPC : Character
 		Vector3 direction = (destination2D - position2D).normalized;
 
 		// To start to decrease the speed, then we need the distance for the speed to reach zero.
-		float stopDistance = _moveSpeeds[(int)moveType] * _moveSpeeds[(int)moveType] / (2 * _acceleration);
+		float stopDistance = speed * speed / (2 * _acceleration);
 
 		float currentSpeed = 0;
 
