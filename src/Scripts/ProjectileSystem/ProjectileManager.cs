@@ -19,16 +19,16 @@ public class ProjectileManager : Manager<ProjectileManager> {
     
     public static void UpdateAwareness(Character character)
     {
-        for (int i = 0; i < Manager<ProjectileManager>.Instance.arrows.Length; i++)
+        for (int i = 0; i < Instance.arrows.Length; i++)
         {
-            if (Manager<ProjectileManager>.Instance.arrows[i].inUse)
-                Manager<ProjectileManager>.Instance.arrows[i].UpdateAwareness(character);
+            if (Instance.arrows[i].inUse)
+                Instance.arrows[i].UpdateAwareness(character);
         }
     }
 
     public static void ShootProjectile(Vector3 pos, Quaternion rot,Character owner, WeaponRangedStats stats, bool collide = true)
     {
-        WeaponProjectile newArrow = Manager<ProjectileManager>.Instance.PopArrow();
+        WeaponProjectile newArrow = Instance.PopArrow();
         if(newArrow)
         {
             newArrow.transform.position = pos;
@@ -68,10 +68,10 @@ public class ProjectileManager : Manager<ProjectileManager> {
 
         private void OnLevelLoading()
         {
-            for (int i = 0; i < Manager<ProjectileManager>.Instance.arrows.Length; i++)
+            for (int i = 0; i < Instance.arrows.Length; i++)
             {
-                if (Manager<ProjectileManager>.Instance.arrows[i].inUse)
-                    Manager<ProjectileManager>.Instance.arrows[i].ResetProjectile();
+                if (Instance.arrows[i].inUse)
+                    Instance.arrows[i].ResetProjectile();
             }
         }
 

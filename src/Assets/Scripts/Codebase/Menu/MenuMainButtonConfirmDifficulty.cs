@@ -15,6 +15,6 @@ public class MenuMainButtonConfirmDifficulty : MenuMainButtonConfirm
 	{
 		base.Submit();
 
-		Manager<CombatManager>.Instance.Difficulty = _difficulty;
+		CombatManager.Instance.Difficulty = _difficulty;
 	}
 }

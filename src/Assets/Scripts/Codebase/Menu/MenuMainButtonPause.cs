@@ -17,10 +17,10 @@ public class MenuMainButtonPause : MenuMainButton
 		switch (_pauseState)
 		{
 			case PauseState.Resume:
-				Manager<MenuPause>.Instance.CloseMenu();
+				MenuPause.Instance.CloseMenu();
 				break;
 			case PauseState.Quit:
-				Manager<MenuPause>.Instance.CloseMenu();
+				MenuPause.Instance.CloseMenu();
 				GameManager.LoadMainMenu();
 				break;
 		}

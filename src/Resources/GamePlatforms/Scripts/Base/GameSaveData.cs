@@ -144,7 +144,7 @@ public class GameSaveData : SaveData
 			}
 		}
 
-		Manager<CombatManager>.Instance.Difficulty = (CombatManager.Difficulties)Difficulty;
+		CombatManager.Instance.Difficulty = (CombatManager.Difficulties)Difficulty;
 	}
 
 	/// <summary>
@@ -176,7 +176,7 @@ public class GameSaveData : SaveData
 			}
 		}
 
-		Difficulty = (int)Manager<CombatManager>.Instance.Difficulty;
+		Difficulty = (int)CombatManager.Instance.Difficulty;
 	}
 
 	/// <summary>
