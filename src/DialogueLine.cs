@@ -8,7 +8,7 @@ public struct DialogueLine {
 	public Transform soundSource;
 
 	public void PlayLine(int id) {
-		if (soundOverride == default(Player.eSoundSources)) {
+		if (soundOverride == Player.eSoundSources.None) {
 			SoundManager.PlaySound(soundEvent, id, soundSource, 0.0f, true);
 		}
 		else {

@@ -17,7 +17,7 @@ public class SoundManager : Manager<SoundManager>
     private void Awake()
     {
         SceneController.OnLevelLoading += OnLevelLoading;
-        SetReflectionLayer(eReflectionLayer.global, _reflectionLayers[0], 0);
+        SetReflectionLayer(eReflectionLayer.global, _reflectionLayers[(int)eReflectionLayer.global], 0);
     }
 
     public static void SetReflectionLayer(eReflectionLayer layer, AudioMixerSnapshot snapShot, float transTime = 0f)

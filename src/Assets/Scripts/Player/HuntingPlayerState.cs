@@ -56,7 +56,7 @@ public class HuntingPlayerState : PlayerState
 				if (attackControl.x != 0 || attackControl.y != 0)
 				{
 					float angRad = Mathf.Atan2(attackControl.x, attackControl.y);
-					float ang = 57.2957795f * angRad; //180/pi
+					float ang = Mathf.Rad2Deg * angRad;
 					float oldY = transform.rotation.eulerAngles.y;
 					projectileRotation.eulerAngles = new Vector3(
 						0,
