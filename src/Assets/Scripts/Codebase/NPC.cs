@@ -188,8 +188,7 @@ public class NPC : Character
 				currentSpeed = speed;
 			}
 
-			Vector3 position2D_ = Vector3.MoveTowards(transform.position, destination2D, currentSpeed * Time.deltaTime);
-			transform.position = position2D_;
+			transform.position = Vector3.MoveTowards(transform.position, destination2D, currentSpeed * Time.deltaTime);
 
 			yield return null;
 		}
